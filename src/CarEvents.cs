@@ -64,9 +64,7 @@ public class CarEvents : MonoBehaviour
                 {
                     GetComponent<Follower>().speed = 0;//小车暂停移动
 
-                    // start is shown before it is incremented, so the first checkpoint is
-                    // announced as number 0.
-                    Content.GetComponent<TipScript>().showText("到达第" + start + "号检测点,等待图片上传...");
+                    Content.GetComponent<TipScript>().showText("到达第" + (start + 1) + "号检测点,等待图片上传...");
                     start++;
                 }
             }
