@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 // The start: the host's part in one inspection of three areas, printing what a person would see.
 var (board, car) = Scene.Build();
-Follower follower = car.GetComponent<Follower>();
 PlayerLoop.Frame(0.02f);
 Console.WriteLine($"first frame: vehicle at {car.transform.position}");
 board.pannelsIn();
@@ -19,13 +18,13 @@ foreach (PlaneInitInfo area in Scene.Areas())
 {
     board.upgradeStatus(new RealTimeImageInfo { planeAreaID = "" + area.carAreaID, status = 0, areaName = area.areaName });
     Scene.Wait();
-    Console.WriteLine($"\n{Text(board.realTimeMsg)} | {area.modelAreaID} {Part(area.modelAreaID)}");
+    Console.WriteLine($"\n{Cell(board.realTimeMsg)} | {area.modelAreaID} {Part(area.modelAreaID)}");
     Drive();
     Vector3 at = car.transform.position;
     board.upgradeStatus(new RealTimeImageInfo { planeAreaID = "" + area.carAreaID, status = 1, imageStatus = area.carAreaID == 2 ? 1 : 0, image = Scene.Photo, areaName = area.areaName });
-    board.upgradeNumInfo(new RealTimeNum { battery = 100 - 4 * area.carAreaID, confidence = 0.95f, locationR = 90 * area.carAreaID, locationX = at.x, locationY = at.y, height = 350, speed = -0.25f, lantitudeX = 1.5f, lantitudeY = -0.5f, lantitudeZ = 90 });
+    board.upgradeNumInfo(new RealTimeNum { battery = 100 - 4 * area.carAreaID, confidence = 0.95f, locationR = 90 * area.carAreaID, locationX = at.x, locationY = at.y, height = 350, speed = -0.25f });
     Scene.Wait();
-    Console.WriteLine($"{Text(board.realTimeMsg)} | photo {Cell(board.realTimePhoto)} | {area.modelAreaID} {Part(area.modelAreaID)} | scrollbar {board.scrollbar.value:F2} | report button {ReportButton().interactable}");
+    Console.WriteLine($"{Cell(board.realTimeMsg)} | photo {Cell(board.realTimePhoto)} | {area.modelAreaID} {Part(area.modelAreaID)} | scrollbar {board.scrollbar.value:F2} | report button {ReportButton().interactable}");
     Console.WriteLine("telemetry: " + string.Join(" ", Enumerable.Range(1, 10).Select(i => Cell(board.RealTimePannel.transform.GetChild(i).gameObject))));
     Rows("board:", board.table);
     car.gameObject.SendMessage("setSpeed", 3);
@@ -47,21 +46,19 @@ board.clearTableToStop();
 Rows($"\nclearTableToStop: scrollbar {board.scrollbar.value:F2}, photo {Cell(board.realTimePhoto)}", board.table);
 board.setErrorMsg("错误信息:小车连接中断");
 Scene.Wait();
-Console.WriteLine($"setErrorMsg: {Text(board.realTimeMsg)} in {board.realTimeMsg.GetComponent<TextMeshProUGUI>().color}");
+Console.WriteLine($"setErrorMsg: {Cell(board.realTimeMsg)} in {board.realTimeMsg.GetComponent<TextMeshProUGUI>().color}");
 board.clearTable();
-Rows($"clearTable: {Text(board.realTimeMsg)}, battery {Text(board.battery)}, report button {ReportButton().interactable}, rows:", board.table);
+Rows($"clearTable: {Cell(board.realTimeMsg)}, battery {Cell(board.battery)}, report button {ReportButton().interactable}, rows:", board.table);
 
 //小车控制器:行驶直到CarEvents让它停下
 void Drive()
 {
-    while (follower.speed != 0)
+    while (car.GetComponent<Follower>().speed != 0)
     {
         PlayerLoop.Frame(0.02f);
     }
-    Console.WriteLine($"tip: {Text(car.Content)} at {car.transform.position}");
+    Console.WriteLine($"tip: {Cell(car.Content)} at {car.transform.position}");
 }
-
-string Text(GameObject gameObject) => gameObject.GetComponent<TextMeshProUGUI>().text;
 
 string Cell(GameObject cell)
 {

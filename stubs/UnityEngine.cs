@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): not Unity, only the part of its surface that the
-// scripts call, kept with Unity's rules, and a frame loop (PlayerLoop.Frame) in place of the
-// engine's own, so that the scripts run without it.
+// Stand-in for the Unity engine (UnityEngine): only what the scripts call, kept with Unity's
+// rules, and a frame loop, PlayerLoop.Frame, in place of the engine's.
 using System;
 using System.Collections.Generic;
 using System.Linq;
