@@ -158,14 +158,14 @@ public class Tests
     [Fact]
     public void MessagesAreTypedInWhiteAndRed()
     {
-        board.setRealTimeMsg("实时信息");
-        PlayerLoop.Frame(0.25f);
-        Assert.Equal("实时", Tmp(board.realTimeMsg).text);
-        Assert.Equal(Color.white, Tmp(board.realTimeMsg).color);
         board.setErrorMsg("错误");
         Scene.Wait();
         Assert.Equal("错误", Tmp(board.realTimeMsg).text);
         Assert.Equal(Color.red, Tmp(board.realTimeMsg).color);
+        board.setRealTimeMsg("实时信息");
+        PlayerLoop.Frame(0.25f);
+        Assert.Equal("实时", Tmp(board.realTimeMsg).text);
+        Assert.Equal(Color.white, Tmp(board.realTimeMsg).color);
     }
 
     [Fact]
