@@ -64,8 +64,8 @@ public class CarEvents : MonoBehaviour
                 {
                     GetComponent<Follower>().speed = 0;//小车暂停移动
 
-                    Content.GetComponent<TipScript>().showText("到达第" + (start + 1) + "号检测点,等待图片上传...");
-                    start++;
+                    Content.GetComponent<TipScript>().showText("到达第" + (i + 1) + "号检测点,等待图片上传...");
+                    start = i + 1;
                 }
             }
             // Once every checkpoint has been reached, the next frames only look for startPoint.
@@ -81,9 +81,8 @@ public class CarEvents : MonoBehaviour
             if (VectorEqual(startPoint, transform.localPosition, 0.1))
             {
 
-                // Resetting isDetect here does not reset start, so a new pass begins only after
-                // start is set back elsewhere.
                 isDetect = true;
+                start = 0;
                 GetComponent<Follower>().speed = 0;
                 Content.GetComponent<TipScript>().showText("巡检结束");
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
@@ -123,13 +124,11 @@ public class ConfirmCanvasEvent : MonoBehaviour
         // The template is active only while cloning so the clones start active; it is hidden
         // afterwards so it does not show as a row.
         tableItem.SetActive(false);
-        // Tag lookup returns every active tagged object in the scene with no guaranteed order, so
-        // row i is assumed to match infoList[i]; leftover active rows would shift these arrays.
-        pointList = GameObject.FindGameObjectsWithTag("ItemPoint");
-        nameList = GameObject.FindGameObjectsWithTag("ItemName");
-        inspectList = GameObject.FindGameObjectsWithTag("ItemInspect");
-        statusList = GameObject.FindGameObjectsWithTag("ItemStatus");
-        reasonList = GameObject.FindGameObjectsWithTag("ItemReason");
+        pointList = findInRows("ItemPoint");
+        nameList = findInRows("ItemName");
+        inspectList = findInRows("ItemInspect");
+        statusList = findInRows("ItemStatus");
+        reasonList = findInRows("ItemReason");
         for (int i = 0; i < prefabList.Count; i++)
         {
             // Add throws if two entries share a carAreaID.
@@ -244,6 +243,12 @@ public class ConfirmCanvasEvent : MonoBehaviour
         lantitudeY.GetComponent<TextMeshProUGUI>().text = "" + realTimeNum.lantitudeY + "°";
         lantitudeZ.GetComponent<TextMeshProUGUI>().text = "" + realTimeNum.lantitudeZ + "°";
 
+    }
+    //本次各行中带该标签的格子,按行的顺序
+    GameObject[] findInRows(string tag)
+    {
+        GameObject[] cells = GameObject.FindGameObjectsWithTag(tag);
+        return prefabList.Select(row => cells.First(cell => cell.transform.IsChildOf(row.transform))).ToArray();
     }
     //base64转为精灵
     Sprite base64ToSprite(string base64)

@@ -139,6 +139,8 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => children[index];
 
+        public bool IsChildOf(Transform parent) => this == parent || this.parent?.IsChildOf(parent) == true;
+
         public Vector3 position
         {
             get => parent == null ? localPosition : parent.position + localPosition;

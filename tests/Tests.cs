@@ -70,6 +70,9 @@ public class Tests
             Assert.InRange(Math.Abs(car.transform.localPosition.x - stops[i].x) + Math.Abs(car.transform.localPosition.y - stops[i].y), 0, 0.1f);
             follower.speed = 3;
         }
+        follower.speed = 12;//一步越过第1号点
+        PlayerLoop.Frame(1);
+        Assert.StartsWith("到达第2号", Tmp(car.Content).text);
     }
 
     [Fact]
@@ -112,6 +115,8 @@ public class Tests
         Assert.Equal(new[] { "等待检测", "等待检测", "等待检测" }, Cells("ItemStatus"));
         board.upgradeStatus(Info("3", 0));
         Assert.Equal(board.heightLightColor, Part("Tail"));
+        board.addTableItem(Scene.Areas());//上次的行还在
+        Assert.Equal("1", Cells("ItemPoint")[3]);
     }
 
     [Fact]
