@@ -159,11 +159,10 @@ public class ConfirmCanvasEvent : MonoBehaviour
         int realPlaneAreaId = System.Convert.ToInt32(realTimeImageInfo.planeAreaID);//1开始的
         int status = realTimeImageInfo.status;//小车此刻的状态
         int imagestatus = realTimeImageInfo.imageStatus;
-        int point = index + 1;
         if (status == 0)//小车去往某个点
         {
             realTimeMsg.GetComponent<TextMeshProUGUI>().text = "";
-            setRealTimeMsg("实时信息:小车正在前往" + point + "号点...");
+            setRealTimeMsg("实时信息:小车正在前往" + realPlaneAreaId + "号点...");
 
             plane.GetComponent<PlaneSurfaceEvent>().setAreaColorByPlaneAreaID(realPlaneAreaId, heightLightColor,1);
         }
@@ -173,7 +172,7 @@ public class ConfirmCanvasEvent : MonoBehaviour
             // progress twice.
             pointnum++;
             // Scrolls down as areas finish, e.g. 3 of 12 done gives 1 - 0.25 = 0.75.
-            scrollbar.value = 1 - ((float)pointnum / (float)allPointNum);
+            scrollbar.value = 1 - ((float)pointnum / allPointNum);
             Sprite sprite = base64ToSprite(realTimeImageInfo.image);
 
             plane.GetComponent<PlaneSurfaceEvent>().setAreaColorByPlaneAreaID( realPlaneAreaId,overLightColor,0);
@@ -205,7 +204,7 @@ public class ConfirmCanvasEvent : MonoBehaviour
 
             }
             setRealTimeMsg("");
-            setRealTimeMsg("实时信息:小车正在 " + point + "点工作...");
+            setRealTimeMsg("实时信息:小车正在 " + realPlaneAreaId + "点工作...");
             // Reaching exactly allPointNum enables the report; extra messages past it do not
             // enable it again.
             if (pointnum == allPointNum)
@@ -254,12 +253,11 @@ public class ConfirmCanvasEvent : MonoBehaviour
     Sprite base64ToSprite(string base64)
     {
         // Throws FormatException on text that is not valid base64.
-        byte[] type1Image = Convert.FromBase64String(base64);
+        byte[] bytes = Convert.FromBase64String(base64);
         // The size is only a starting value; LoadImage resizes the texture to the decoded image.
-        Texture2D type1t = new Texture2D(928, 697);
-        type1t.LoadImage(type1Image);
-        Sprite type1s = Sprite.Create(type1t, new Rect(0, 0, type1t.width, type1t.height), new UnityEngine.Vector2(0.5f, 0.5f));
-        return type1s;
+        Texture2D texture = new Texture2D(928, 697);
+        texture.LoadImage(bytes);
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
     /// <summary>
     /// 设置实时信息
@@ -301,8 +299,6 @@ public class ConfirmCanvasEvent : MonoBehaviour
         realTimePhoto.GetComponent<Image>().sprite = baseImg;//实时图片恢复
         realTimeMsg.GetComponent<TextMeshProUGUI>().text = "实时信息:";
 
-        int childCout = table.GetComponent<Transform>().childCount;
-
         for (int i = 0; i < prefabList.Count; i++)
         {
 
@@ -310,7 +306,7 @@ public class ConfirmCanvasEvent : MonoBehaviour
             // rows.
             planeToModel.Clear();
 
-            GameObject.Destroy(prefabList[i].gameObject);
+            GameObject.Destroy(prefabList[i]);
         }
         // The destroyed rows stay in pointList and the other tag arrays until addTableItem looks
         // them up again.
@@ -326,7 +322,7 @@ public class ConfirmCanvasEvent : MonoBehaviour
         lantitudeX.GetComponent<TextMeshProUGUI>().text = "—";
         lantitudeY.GetComponent<TextMeshProUGUI>().text = "—";
         lantitudeZ.GetComponent<TextMeshProUGUI>().text = "—";
-        buttonPannel.gameObject.GetComponent<ButtonPannelEvent>().setButtonOriginal();
+        buttonPannel.GetComponent<ButtonPannelEvent>().setButtonOriginal();
 
     }
     /// <summary>
@@ -337,9 +333,8 @@ public class ConfirmCanvasEvent : MonoBehaviour
     {
         pointnum = 0;
         // With allPointNum 0 this is 1 - NaN, i.e. NaN.
-        scrollbar.value = 1 - ((float)pointnum / (float)allPointNum);
+        scrollbar.value = 1 - ((float)pointnum / allPointNum);
 
-        int childCout = table.GetComponent<Transform>().childCount;
         realTimePhoto.GetComponent<Image>().sprite = baseImg;//实时图片恢复
         for (int i = 0; i < prefabList.Count; i++)
         {
