@@ -93,14 +93,14 @@ public class CarEvents : MonoBehaviour
     }
 
     //判断向量的两个相近
-    bool VectorEqual(Vector3 vector1, Vector3 vector2, double relativeValue)
+    bool VectorEqual(Vector3 vector1, Vector3 vector2, double tolerance)
     {
         double x1 = System.Convert.ToDouble(vector1.x);
         double y1 = System.Convert.ToDouble(vector1.y);
         double x2 = System.Convert.ToDouble(vector2.x);
         double y2 = System.Convert.ToDouble(vector2.y);
 
-        if (Math.Abs(x1 - x2) < relativeValue && Math.Abs(y1 - y2) < relativeValue)
+        if (Math.Abs(x1 - x2) < tolerance && Math.Abs(y1 - y2) < tolerance)
         {
             return true;
         }

@@ -9,7 +9,7 @@ public class Follower : MonoBehaviour
     /// Distance advanced per second along the path; 0 holds the vehicle in place.
     /// </summary>
     public float speed = 0.0001f;
-    private float distanceTravlled;
+    private float distanceTravelled;
     // Start is called before the first frame update
     void Start()
     {
@@ -20,10 +20,10 @@ public class Follower : MonoBehaviour
     {
         // Distance keeps growing; Loop wraps it to the path length, so the vehicle circles the
         // path indefinitely.
-        distanceTravlled += speed * Time.deltaTime;
+        distanceTravelled += speed * Time.deltaTime;
         // Position is set in world space, while CarEvents compares local positions against its
         // checkpoints.
-        transform.position = pathCreator.path.GetPointAtDistance(distanceTravlled, EndOfPathInstruction.Loop);
-        transform.rotation = pathCreator.path.GetRotationAtDistance(distanceTravlled, EndOfPathInstruction.Loop);
+        transform.position = pathCreator.path.GetPointAtDistance(distanceTravelled, EndOfPathInstruction.Loop);
+        transform.rotation = pathCreator.path.GetRotationAtDistance(distanceTravelled, EndOfPathInstruction.Loop);
     }
 }
